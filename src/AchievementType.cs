@@ -1,0 +1,7 @@
+public enum AchievementType
+{
+    DontRecruitHero,
+    DontRest,
+    NoHeroLost,
+    FastRun
+}

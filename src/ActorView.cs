@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ActorView : MonoBehaviour
+{
+    public Sprite BaseSprite = new Sprite();
+
+    public Sprite GetBaseSprite()
+    {
+        return BaseSprite;
+    }
+}

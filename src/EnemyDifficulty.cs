@@ -1,0 +1,7 @@
+public enum EnemyDifficulty
+{
+    None,
+    Noob,
+    Hard,
+    VeryHard
+}

@@ -1,0 +1,9 @@
+public class FightGameEvent : BaseGameEvent
+{
+    public EnemyType EnemyType;
+
+    public FightGameEvent(EnemyType enemyType)
+    {
+        EnemyType = enemyType;
+    }
+}

@@ -1,0 +1,6 @@
+public enum GuardExpression
+{
+    Happy,
+    OhNo,
+    Pointing
+}

@@ -1,0 +1,5 @@
+public enum HeroClass
+{
+    Archer,
+    Support
+}

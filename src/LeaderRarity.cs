@@ -1,0 +1,6 @@
+public enum LeaderRarity
+{
+    Rarity1,
+    Rarity2,
+    Rarity3
+}

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The fight scene's manager: the player's groups, the board, the run's history and effects.
+/// </summary>
+public class MainGameplay : MonoBehaviour
+{
+    public static MainGameplay Instance;
+
+    public StatsData Datas = new StatsData();
+    public Board Board;
+    public GameHistoryManager GameHistory;
+    public List<HeroGroupView> PlayerGroups = new List<HeroGroupView>();
+    public List<int> CurrentRunEffectType = new List<int>();
+    public EventSpecialEffect SpecialEffect;
+    public bool FreeTavernHeal;
+    public bool NoHeal;
+    public int SalesValue;
+
+    void Awake()
+    {
+        if (Instance == null)
+        {
+            Instance = this;
+        }
+        else
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    /// <summary>
+    /// Adds a hero of that class to its group, making the group if there is none.
+    /// </summary>
+    public HeroView AddHeroTavern(HeroInformation infos)
+    {
+        throw new System.NotImplementedException();
+    }
+
+    /// <summary>
+    /// Ends the run as a defeat and opens the end-of-run screen.
+    /// </summary>
+    public void GameOver()
+    {
+        throw new System.NotImplementedException();
+    }
+
+    public EventSpecialEffect GetEventSpecialEffect()
+    {
+        return SpecialEffect != null && SpecialEffect.RemainingFight > 0 ? SpecialEffect : null;
+    }
+
+    public HeroGroupView GetGroup(HeroClass heroClass)
+    {
+        return PlayerGroups.Find(g => g.ClassType == heroClass);
+    }
+
+    /// <summary>
+    /// The position of the scene's object of that name (HeroDisplay0, HeroDisplay1, ...).
+    /// </summary>
+    public Vector3 GetPosition(string name)
+    {
+        return GameObject.Find(name).transform.position;
+    }
+}

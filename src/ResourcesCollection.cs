@@ -1,0 +1,5 @@
+public enum ResourcesCollection
+{
+    UI,
+    Fight
+}

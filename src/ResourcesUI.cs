@@ -1,0 +1,9 @@
+public enum ResourcesUI
+{
+    CanvasConfirmation,
+    CanvasNoAd,
+    CanvasRecruitTavern,
+    HighlightMedium,
+    TutoHandUI,
+    CanvasTutoMessage
+}

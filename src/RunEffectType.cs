@@ -1,0 +1,9 @@
+public enum RunEffectType
+{
+    EnemyLifeUp,
+    EnemyAttackUp,
+    LessGold,
+    FreeTavernHeal,
+    Sales,
+    MoreGold
+}

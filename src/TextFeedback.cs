@@ -1,0 +1,7 @@
+using TMPro;
+using UnityEngine;
+
+public class TextFeedback : MonoBehaviour
+{
+    public TextMeshPro Text;
+}

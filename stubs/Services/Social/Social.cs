@@ -1,0 +1,19 @@
+// Stand-in for UnityEngine.Social: forwards to the active social platform (Play Games once activated).
+using System;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine
+{
+    public static class Social
+    {
+        public static ISocialPlatform Active { get; set; }
+        public static ILocalUser localUser => Active.localUser;
+
+        public static void LoadAchievements(Action<IAchievement[]> callback) => Active.LoadAchievements(callback);
+        public static void ReportProgress(string achievementID, double progress, Action<bool> callback) =>
+            Active.ReportProgress(achievementID, progress, callback);
+        public static void ReportScore(long score, string board, Action<bool> callback) => Active.ReportScore(score, board, callback);
+        public static void ShowAchievementsUI() => Active.ShowAchievementsUI();
+        public static void ShowLeaderboardUI() => Active.ShowLeaderboardUI();
+    }
+}

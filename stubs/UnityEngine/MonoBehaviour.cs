@@ -1,0 +1,27 @@
+// Stand-in for UnityEngine.MonoBehaviour: script components, their coroutines and Invokes.
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool m_Awoken;
+        internal bool m_Started;
+
+        public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null)
+                routine.m_Done = true;
+        }
+
+        public void StopAllCoroutines() => EngineHost.StopCoroutines(this);
+
+        public void Invoke(string methodName, float time) => EngineHost.s_Invokes.Add((this, methodName, Time.time + time));
+
+        public void CancelInvoke() => EngineHost.s_Invokes.RemoveAll(i => ReferenceEquals(i.Target, this));
+
+        public void CancelInvoke(string methodName) => EngineHost.s_Invokes.RemoveAll(i => ReferenceEquals(i.Target, this) && i.Method == methodName);
+    }
+}

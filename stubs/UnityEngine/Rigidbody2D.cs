@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.Rigidbody2D: keeps its body type; no physics runs.
+namespace UnityEngine
+{
+    public enum RigidbodyType2D
+    {
+        Dynamic = 0,
+        Kinematic = 1,
+        Static = 2
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public RigidbodyType2D bodyType;
+    }
+}
