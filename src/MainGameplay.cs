@@ -30,6 +30,14 @@ public class MainGameplay : MonoBehaviour
         }
     }
 
+    void Start()
+    {
+        if (SaveManager.Instance.CurrentRunSave != null)
+        {
+            CurrentRunEffectType.AddRange(SaveManager.Instance.CurrentRunSave.RunEffectIndexes);
+        }
+    }
+
     /// <summary>
     /// Adds a hero of that class to its group, making the group if there is none.
     /// </summary>
@@ -43,7 +51,7 @@ public class MainGameplay : MonoBehaviour
     /// </summary>
     public void GameOver()
     {
-        throw new System.NotImplementedException();
+        MainGameplayUI.Instance.CanvasGameOver.Open(false);
     }
 
     public EventSpecialEffect GetEventSpecialEffect()
