@@ -5,8 +5,13 @@ using UnityEngine;
 /// <summary>
 /// What happens when the player reaches a route map location.
 /// </summary>
-public class BaseGameEvent
+public abstract class BaseGameEvent
 {
+    /// <summary>
+    /// Starts the location when the player reaches it.
+    /// </summary>
+    public abstract void StartEvent(GameHistoryManager history);
+
     /// <summary>
     /// The text shakes and flashes red, then gets its colour and place back.
     /// </summary>

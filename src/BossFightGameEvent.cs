@@ -6,4 +6,9 @@ public class BossFightGameEvent : BaseGameEvent
     {
         EnemyType = enemyType;
     }
+
+    public override void StartEvent(GameHistoryManager history)
+    {
+        history.StartFight(EnemyType);
+    }
 }

@@ -1,9 +1,16 @@
 public class FightGameEvent : BaseGameEvent
 {
     public EnemyType EnemyType;
+    public EnemyType[] Enemies;
 
-    public FightGameEvent(EnemyType enemyType)
+    public FightGameEvent(EnemyType[] enemies)
     {
-        EnemyType = enemyType;
+        EnemyType = enemies[0];
+        Enemies = enemies;
+    }
+
+    public override void StartEvent(GameHistoryManager history)
+    {
+        history.StartFight(Enemies);
     }
 }

@@ -3,11 +3,11 @@ using Assets.Scripts.GameEvent;
 public static class GameEventFactory
 {
     /// <summary>
-    /// Fights get the EnemyType that the first parameter names; Nothing gets no event.
+    /// Fights get the enemies that the parameters name; Nothing gets no event.
     /// </summary>
     public static BaseGameEvent GetGameEvent(LocationNode.NodeType type, int[] parameters)
     {
-        EnemyType enemy = parameters.Length > 0 ? (EnemyType)parameters[0] : default(EnemyType);
+        EnemyType[] enemies = System.Array.ConvertAll(parameters, p => (EnemyType)p);
         switch (type)
         {
             case LocationNode.NodeType.NormalFight:
@@ -17,9 +17,9 @@ public static class GameEventFactory
             case LocationNode.NodeType.DebugAllFight:
             case LocationNode.NodeType.Tutorial0:
             case LocationNode.NodeType.TutorialFakeFightTarget:
-                return new FightGameEvent(enemy);
+                return new FightGameEvent(enemies);
             case LocationNode.NodeType.BossFight:
-                return new BossFightGameEvent(enemy);
+                return new BossFightGameEvent(enemies[0]);
             case LocationNode.NodeType.Nothing:
                 return null;
             default:

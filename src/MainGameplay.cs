@@ -32,10 +32,15 @@ public class MainGameplay : MonoBehaviour
 
     void Start()
     {
+        GameHistory = gameObject.AddComponent<GameHistoryManager>();
         if (SaveManager.Instance.CurrentRunSave != null)
         {
             CurrentRunEffectType.AddRange(SaveManager.Instance.CurrentRunSave.RunEffectIndexes);
+            GameHistory.CurrentWorld = SaveManager.Instance.CurrentRunSave.WorldIndex;
         }
+        // An adventure's seed gives its route; -1 (or no adventure) a random one.
+        AdventureInformation adventure = AdventureManager.Instance.CurrentAdventure;
+        GameHistory.StartRun(adventure != null && adventure.Seed != -1 ? adventure.Seed : Random.Range(0, int.MaxValue));
     }
 
     /// <summary>

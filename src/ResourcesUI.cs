@@ -5,5 +5,9 @@ public enum ResourcesUI
     CanvasRecruitTavern,
     HighlightMedium,
     TutoHandUI,
-    CanvasTutoMessage
+    CanvasTutoMessage,
+    CanvasTavern,
+    LocationNodeView,
+    LocationLinkView,
+    ChooseLocationButton
 }

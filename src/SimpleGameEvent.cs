@@ -14,6 +14,21 @@ namespace Assets.Scripts.GameEvent
             Text = "EVENT_" + type.ToString().ToUpperInvariant();
         }
 
+        /// <summary>
+        /// A tavern opens the tavern screen; other events show their text and go back to the map when closed.
+        /// </summary>
+        public override void StartEvent(GameHistoryManager history)
+        {
+            if (Type == LocationNode.NodeType.Tavern)
+            {
+                ResourcesManager.Instance.Instantiate<CanvasTavern>(ResourcesCollection.UI, ResourcesUI.CanvasTavern).Initialize(history);
+                return;
+            }
+            CanvasConfirmation canvas = ResourcesManager.Instance.Instantiate<CanvasConfirmation>(ResourcesCollection.UI, ResourcesUI.CanvasConfirmation);
+            canvas.Initialize(Text);
+            canvas.YesButton.onClick.AddListener(MainGameplayUI.Instance.ClickNextLocation);
+        }
+
         public override string ToString()
         {
             return Text;

@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using NodeType = LocationNode.NodeType;
+
+public class RouteMapTests
+{
+    private const int Seed = 7; // start -> Tavern, NormalEvent; the tavern -> DoubleFight (Goblin, Slime)
+
+    private static T Prefab<T>(string name) where T : Component
+    {
+        GameObject prefab = EngineHost.NewPrefab(name);
+        Resources.Register("UI/" + name, prefab);
+        return prefab.AddComponent<T>();
+    }
+
+    private static EnemyLifebar Lifebar(Component parent)
+    {
+        EnemyLifebar bar = TestGame.Child<EnemyLifebar>(parent, "Lifebar");
+        bar.gameObject.AddComponent<CanvasGroup>();
+        bar.ImageLifebar = TestGame.Child<Image>(bar, "Fill");
+        return bar;
+    }
+
+    // The fight scene with its managers, UI and the map's prefabs; its Start builds the run's route.
+    private static void StartFightScene()
+    {
+        TestGame.Fresh();
+        GameObject node = Prefab<LocationNodeView>("LocationNodeView").gameObject;
+        node.AddComponent<Image>();
+        node.AddComponent<UIImageSwitch>();
+        node.AddComponent<LocationNodeTarget>();
+        Prefab<LocationLinkView>("LocationLinkView");
+        ChooseLocationButton button = Prefab<ChooseLocationButton>("ChooseLocationButton");
+        button.TextLocation = TestGame.Child<Text>(button, "Text");
+        CanvasTavern tavern = Prefab<CanvasTavern>("CanvasTavern");
+        tavern.TextTitle = TestGame.Text(tavern, "Title");
+        tavern.TextRecruit = tavern.TextRest = tavern.TextContinue = tavern.TextAdReward = TestGame.Text(tavern, "Texts");
+        tavern.ButtonRest = TestGame.Button(tavern, "ButtonRest");
+
+        GameObject scene = new GameObject("Scene");
+        scene.SetActive(false);
+        scene.AddComponent<PlayerGameplay>();
+        scene.AddComponent<SaveManager>();
+        scene.AddComponent<ResourcesManager>();
+        scene.AddComponent<WorldsDefinitions>();
+        scene.AddComponent<EnemyInformations>();
+        scene.AddComponent<AdventureManager>().CurrentAdventure = new AdventureInformation { Seed = Seed };
+        scene.AddComponent<DataManager>().EnemyPrefab = EngineHost.NewPrefab("Enemy").AddComponent<EnemyView>();
+        MainGameplayUI ui = scene.AddComponent<MainGameplayUI>();
+        ui.TextTimer = TestGame.Text(ui, "Timer");
+        ui.TextGold = TestGame.Text(ui, "Gold");
+        ui.PanelNormal = TestGame.Child<Transform>(ui, "PanelNormal").gameObject;
+        ui.ChooseDestinationParent = TestGame.Child<Transform>(ui, "Map").gameObject;
+        ui.ButtonTeam = TestGame.Button(ui, "Team");
+        ui.EnemyLifebar = Lifebar(ui);
+        Transform bars = TestGame.Child<Transform>(ui, "Lifebars");
+        ui.EnemyLifebars = new[] { Lifebar(bars), Lifebar(bars) };
+        scene.AddComponent<MainGameplay>();
+        scene.SetActive(true);
+        EngineHost.Step();
+    }
+
+    [Fact]
+    public void TheRouteOfASeedIsShownAndTheChosenLocationsOpen()
+    {
+        StartFightScene();
+        LocationNode start = GameHistoryGenerator.GenerateRoute(0, Seed);
+        List<LocationNode> nodes = new List<LocationNode> { start };
+        for (int i = 0; i < nodes.Count; i++)
+            foreach (LocationNode next in nodes[i].NextNodes)
+            {
+                Assert.Contains(nodes[i], next.PreviousNodes);
+                if (!nodes.Contains(next))
+                    nodes.Add(next);
+            }
+        Assert.Equal(Enumerable.Range(0, nodes.Count), nodes.Select(n => n.Id));
+        Assert.Equal(NodeType.BossFight, nodes.Last().Type);
+
+        ChooseLocationButton[] buttons = Object.FindObjectsOfType<ChooseLocationButton>();
+        Assert.Equal(new[] { "Tavern", "NormalEvent" }, buttons.Select(b => b.TextLocation.text));
+
+        LocationNode tavern = buttons[0].Node;
+        buttons[0].Click();
+        Assert.False(MainGameplayUI.Instance.ChooseDestinationParent.activeSelf);
+        Assert.Equal("Tavern", Object.FindObjectsOfType<CanvasTavern>().Single().TextTitle.text);
+        Assert.True(tavern.PreviousVisitedNode.View.Links[0].GetComponent<LocationLinkView>().Visited);
+        Assert.Equal(Color.grey, buttons[1].Node.View.GetComponent<Image>().color);
+
+        MainGameplay.Instance.GameHistory.ShowMap();
+        LocationNodeTarget fight = tavern.NextNodes[0].View.GetComponent<LocationNodeTarget>();
+        fight.OnClick();
+        fight.OnClick();
+        Assert.Equal(new[] { EnemyType.Goblin, EnemyType.Slime }, PlayerGameplay.Instance.Encounters.Single().Enemies);
+        Assert.Equal(new[] { 50f, 30f }, Object.FindObjectsOfType<EnemyView>().Select(e => e.Life));
+    }
+
+    [Fact]
+    public void DebugNameNamesTheEnemyOrTheEventAndInitializeKeepsIdAndParameters()
+    {
+        Assert.Equal("Wolf", new LocationNode(NodeType.DoubleFight, (int)EnemyType.Wolf, (int)EnemyType.Slime).GetDebugName());
+        Assert.Equal("BossToad", new LocationNode(NodeType.BossFight, (int)EnemyType.BossToad).GetDebugName());
+        Assert.Equal("EVENT_NORMALEVENT", new LocationNode(NodeType.NormalEvent).GetDebugName());
+        LocationNode node = new LocationNode(NodeType.Nothing, 4);
+        Assert.Equal("none", node.GetDebugName());
+
+        int id = node.Id;
+        node.Initialize(NodeType.NormalFight, (int)EnemyType.Ghost);
+        Assert.Equal("Ghost", node.GetDebugName());
+        Assert.Equal(id, node.Id);
+        Assert.Equal(new[] { 4 }, node.Parameters);
+    }
+}
