@@ -9,64 +9,10 @@ public class RouteMapTests
 {
     private const int Seed = 7; // start -> Tavern, NormalEvent; the tavern -> DoubleFight (Goblin, Slime)
 
-    private static T Prefab<T>(string name) where T : Component
-    {
-        GameObject prefab = EngineHost.NewPrefab(name);
-        Resources.Register("UI/" + name, prefab);
-        return prefab.AddComponent<T>();
-    }
-
-    private static EnemyLifebar Lifebar(Component parent)
-    {
-        EnemyLifebar bar = TestGame.Child<EnemyLifebar>(parent, "Lifebar");
-        bar.gameObject.AddComponent<CanvasGroup>();
-        bar.ImageLifebar = TestGame.Child<Image>(bar, "Fill");
-        return bar;
-    }
-
-    // The fight scene with its managers, UI and the map's prefabs; its Start builds the run's route.
-    private static void StartFightScene()
-    {
-        TestGame.Fresh();
-        GameObject node = Prefab<LocationNodeView>("LocationNodeView").gameObject;
-        node.AddComponent<Image>();
-        node.AddComponent<UIImageSwitch>();
-        node.AddComponent<LocationNodeTarget>();
-        Prefab<LocationLinkView>("LocationLinkView");
-        ChooseLocationButton button = Prefab<ChooseLocationButton>("ChooseLocationButton");
-        button.TextLocation = TestGame.Child<Text>(button, "Text");
-        CanvasTavern tavern = Prefab<CanvasTavern>("CanvasTavern");
-        tavern.TextTitle = TestGame.Text(tavern, "Title");
-        tavern.TextRecruit = tavern.TextRest = tavern.TextContinue = tavern.TextAdReward = TestGame.Text(tavern, "Texts");
-        tavern.ButtonRest = TestGame.Button(tavern, "ButtonRest");
-
-        GameObject scene = new GameObject("Scene");
-        scene.SetActive(false);
-        scene.AddComponent<PlayerGameplay>();
-        scene.AddComponent<SaveManager>();
-        scene.AddComponent<ResourcesManager>();
-        scene.AddComponent<WorldsDefinitions>();
-        scene.AddComponent<EnemyInformations>();
-        scene.AddComponent<AdventureManager>().CurrentAdventure = new AdventureInformation { Seed = Seed };
-        scene.AddComponent<DataManager>().EnemyPrefab = EngineHost.NewPrefab("Enemy").AddComponent<EnemyView>();
-        MainGameplayUI ui = scene.AddComponent<MainGameplayUI>();
-        ui.TextTimer = TestGame.Text(ui, "Timer");
-        ui.TextGold = TestGame.Text(ui, "Gold");
-        ui.PanelNormal = TestGame.Child<Transform>(ui, "PanelNormal").gameObject;
-        ui.ChooseDestinationParent = TestGame.Child<Transform>(ui, "Map").gameObject;
-        ui.ButtonTeam = TestGame.Button(ui, "Team");
-        ui.EnemyLifebar = Lifebar(ui);
-        Transform bars = TestGame.Child<Transform>(ui, "Lifebars");
-        ui.EnemyLifebars = new[] { Lifebar(bars), Lifebar(bars) };
-        scene.AddComponent<MainGameplay>();
-        scene.SetActive(true);
-        EngineHost.Step();
-    }
-
     [Fact]
     public void TheRouteOfASeedIsShownAndTheChosenLocationsOpen()
     {
-        StartFightScene();
+        TestGame.StartFightScene(Seed);
         LocationNode start = GameHistoryGenerator.GenerateRoute(0, Seed);
         List<LocationNode> nodes = new List<LocationNode> { start };
         for (int i = 0; i < nodes.Count; i++)
