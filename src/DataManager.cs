@@ -23,6 +23,11 @@ public class DataManager : MonoBehaviour
     /// </summary>
     public GameObject GetMonsterDesign(GameObject monster, Vector3 position, Vector3 scale)
     {
-        throw new System.NotImplementedException();
+        GameObject design = new GameObject(monster.name + "Design");
+        design.transform.position = position;
+        design.transform.localScale = scale;
+        new GameObject("Shadow").transform.SetParent(design.transform, false);
+        new GameObject("Body").transform.SetParent(design.transform, false);
+        return design;
     }
 }

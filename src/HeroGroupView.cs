@@ -35,6 +35,7 @@ public class HeroGroupView : MonoBehaviour
         {
             unit.Life = 0;
         }
+        MainGameplay.Instance.CheckDefeat();
     }
 
     public Vector3 GetCenter()

@@ -54,6 +54,17 @@ public class MainGameplay : MonoBehaviour
         MainGameplayUI.Instance.CanvasGameOver.Open(false);
     }
 
+    /// <summary>
+    /// Ends the run the same way once every player group is dead.
+    /// </summary>
+    public void CheckDefeat()
+    {
+        if (PlayerGroups.TrueForAll(g => g.Units.TrueForAll(u => u.Life <= 0)))
+        {
+            GameOver();
+        }
+    }
+
     public EventSpecialEffect GetEventSpecialEffect()
     {
         return SpecialEffect != null && SpecialEffect.RemainingFight > 0 ? SpecialEffect : null;
