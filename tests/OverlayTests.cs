@@ -12,49 +12,29 @@ public class OverlayTests
     // The fight scene's managers and overlay as the scene holds them.
     public OverlayTests()
     {
-        Boot();
-        GameObject scene = new GameObject("Fight");
-        scene.SetActive(false);
-        scene.AddComponent<AchievementsManager>();
-        scene.AddComponent<BackbtnManager>();
-        scene.AddComponent<AdventureManager>();
-        scene.AddComponent<MainGameplay>();
-        MainGameplayUI ui = m_ui = scene.AddComponent<MainGameplayUI>();
-        ui.TextTimer = Text(ui, "TextTimer");
-        ui.TextGold = Text(ui, "TextGold");
-        ui.PanelNormal = Obj("PanelNormal");
-        ui.PauseMenu = Obj("PauseMenu");
-        ui.ChooseDestinationParent = Obj("Map");
-        ui.EnemyLifebar = Bar(ui);
-        Transform bars = Obj("Bars").transform;
-        ui.EnemyLifebars = new[] { Bar(bars), Bar(bars) };
-        m_over = ui.CanvasGameOver = Child<CanvasGameOver>(ui, "CanvasGameOver");
-        m_over.TextGem = Text(m_over, "TextGem");
-        m_over.ImageWin = Child<CanvasGroup>(m_over, "Win");
-        m_over.ImageLose = Child<CanvasGroup>(m_over, "Lose");
-        m_over.GameOverScreen = m_over.gameObject.AddComponent<CanvasGroup>();
-        m_over.gameObject.SetActive(false);
-        ui.CanvasItemFound = Child<CanvasItemFound>(ui, "CanvasItemFound");
-        ui.CanvasItemFound.ItemSlot = Child<DragSlot>(ui.CanvasItemFound, "Slot");
-        CanvasInventory inventory = ui.CanvasInventory = Child<CanvasInventory>(ui, "CanvasInventory");
-        inventory.ClassParent = inventory.transform;
-        inventory.ArtifactTitle = Obj("Title");
-        ClassInventoryUI prefab = inventory.ClassInventoryPrefab = EngineHost.NewPrefab("Class").AddComponent<ClassInventoryUI>();
-        prefab.Slots = new[] { Child<DragSlot>(prefab, "Slot") };
-        scene.SetActive(true);
-        ui.CloseCanvasItemFound();
+        m_ui = StartFightScene(7, ui =>
+        {
+            ui.PauseMenu = Child<Transform>(ui, "PauseMenu").gameObject;
+            CanvasGameOver over = ui.CanvasGameOver = Child<CanvasGameOver>(ui, "CanvasGameOver");
+            over.TextGem = Text(over, "TextGem");
+            over.ImageWin = Child<CanvasGroup>(over, "Win");
+            over.ImageLose = Child<CanvasGroup>(over, "Lose");
+            over.GameOverScreen = over.gameObject.AddComponent<CanvasGroup>();
+            over.gameObject.SetActive(false);
+            ui.CanvasItemFound = Child<CanvasItemFound>(ui, "CanvasItemFound");
+            ui.CanvasItemFound.ItemSlot = Child<DragSlot>(ui.CanvasItemFound, "Slot");
+            CanvasInventory inventory = ui.CanvasInventory = Child<CanvasInventory>(ui, "CanvasInventory");
+            inventory.ClassParent = inventory.transform;
+            inventory.ArtifactTitle = Child<Transform>(ui, "Title").gameObject;
+            ClassInventoryUI prefab = inventory.ClassInventoryPrefab = EngineHost.NewPrefab("Class").AddComponent<ClassInventoryUI>();
+            prefab.Slots = new[] { Child<DragSlot>(prefab, "Slot") };
+        });
+        m_over = m_ui.CanvasGameOver;
+        m_ui.CloseCanvasItemFound();
         EngineHost.Step();
     }
 
     private GameObject Obj(string name) { return Child<Transform>(m_ui, name).gameObject; }
-
-    private static EnemyLifebar Bar(Component parent)
-    {
-        EnemyLifebar bar = Child<EnemyLifebar>(parent, "Bar");
-        bar.gameObject.AddComponent<CanvasGroup>();
-        bar.ImageLifebar = Child<Image>(bar, "Fill");
-        return bar;
-    }
 
     private static EnemyView Enemy(int cell)
     {

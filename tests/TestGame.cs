@@ -51,10 +51,11 @@ public static class TestGame
         return bar;
     }
 
-    // The fight scene with its managers, UI and the map's prefabs; its Start builds the run's route.
-    public static void StartFightScene(int seed)
+    // The game's start, then the fight scene with its managers, UI and the map's prefabs; its Start builds the run's route.
+    public static MainGameplayUI StartFightScene(int seed, System.Action<MainGameplayUI> more = null)
     {
-        TestGame.Fresh();
+        Boot();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MainGameplay");
         GameObject node = Prefab<LocationNodeView>("LocationNodeView").gameObject;
         node.AddComponent<Image>();
         node.AddComponent<UIImageSwitch>();
@@ -69,9 +70,8 @@ public static class TestGame
 
         GameObject scene = new GameObject("Scene");
         scene.SetActive(false);
-        scene.AddComponent<PlayerGameplay>();
-        scene.AddComponent<SaveManager>();
-        scene.AddComponent<ResourcesManager>();
+        scene.AddComponent<AchievementsManager>();
+        scene.AddComponent<BackbtnManager>();
         scene.AddComponent<WorldsDefinitions>();
         scene.AddComponent<EnemyInformations>();
         scene.AddComponent<AdventureManager>().CurrentAdventure = new AdventureInformation { Seed = seed };
@@ -85,8 +85,10 @@ public static class TestGame
         ui.EnemyLifebar = Lifebar(ui);
         Transform bars = TestGame.Child<Transform>(ui, "Lifebars");
         ui.EnemyLifebars = new[] { Lifebar(bars), Lifebar(bars) };
+        more?.Invoke(ui);
         scene.AddComponent<MainGameplay>();
         scene.SetActive(true);
         EngineHost.Step();
+        return ui;
     }
 }
