@@ -170,10 +170,7 @@ public class DailyRewardManager : MonoBehaviour
     private void UpdateCountdown()
     {
         m_timeLeft = TargetDate - DateTime.Now;
-        // Only the seconds component is tested. A whole negative span has all components negative,
-        // so the first negative second ends the cooldown. Any positive span reads as still
-        // counting.
-        if (m_timeLeft.Seconds < 0)
+        if (m_timeLeft.Ticks < 0)
         {
             SetMainMenuText("DAILY_AVAILABLE");
             ChestMethod(ChestIdle);
@@ -292,7 +289,7 @@ public class DailyRewardManager : MonoBehaviour
         else
         {
             SetNewDailyDate();
-            PlayerGameplay.Instance.AddGems(DailyRewardAmount);
+            PlayerGameplay.Instance.AddGems(DailyRewardAmount, true);
 
             // The counter starts from the balance before the reward, so the animation can count it
             // back up to the real total.

@@ -15,6 +15,7 @@ public static class TestGame
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
         EngineHost.Reset();
         EngineHost.SceneBuilder = null;
+        GooglePlayGames.PlayGamesPlatform.ResetForTest();
     }
 
     /// <summary>A fresh engine, then the host's start: managers and the MainMenu scene.</summary>

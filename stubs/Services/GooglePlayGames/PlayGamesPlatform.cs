@@ -34,6 +34,13 @@ namespace GooglePlayGames
         // Test only: the cloud holds this data as a second version of the save (or as the save when there is none yet).
         public static void AddConflictingSaveForTest(string filename, byte[] data) => SavedGameClient.AddVersion(filename, data);
 
+        // Test only: a fresh account (signed out, no achievements, an empty cloud).
+        public static void ResetForTest()
+        {
+            s_instance = null;
+            SavedGameClient.Clear();
+        }
+
         public ILocalUser localUser => m_localUser;
 
         public ISavedGameClient SavedGame => s_configuration.m_enableSavedGames ? m_savedGame : null;

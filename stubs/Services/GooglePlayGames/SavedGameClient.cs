@@ -19,6 +19,12 @@ namespace GooglePlayGames.BasicApi.SavedGame
                 new SavedGameMetadata { Filename = filename, Description = "", Data = data };
         }
 
+        internal static void Clear()
+        {
+            s_saves.Clear();
+            s_conflicts.Clear();
+        }
+
         public void OpenWithManualConflictResolution(string filename, DataSource source, bool prefetchDataOnConflict,
             ConflictCallback conflictCallback, Action<SavedGameRequestStatus, ISavedGameMetadata> completedCallback)
         {
