@@ -13,6 +13,8 @@ public class RunEffectManager : MonoBehaviour
         new RunEffectDescription { Type = RunEffectType.FreeTavernHeal, GemModifier = 0.8f },
         new RunEffectDescription { Type = RunEffectType.Sales, GemModifier = 0.8f },
         new RunEffectDescription { Type = RunEffectType.MoreGold, GemModifier = 0.5f },
+        new RunEffectDescription { Type = RunEffectType.HardCore1, GemModifier = 1.5f },
+        new RunEffectDescription { Type = RunEffectType.HardCore2, GemModifier = 1.5f },
     };
 
     void Awake()

@@ -5,5 +5,7 @@ public enum RunEffectType
     LessGold,
     FreeTavernHeal,
     Sales,
-    MoreGold
+    MoreGold,
+    HardCore1 = 13,
+    HardCore2 = 14
 }
