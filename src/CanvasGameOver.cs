@@ -710,12 +710,10 @@ public class CanvasGameOver : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs the XP sequence twice. The waiting loop in ShowXPWon makes them run in turn, which
-	/// doubles the XP.
+	/// Runs the XP sequence once more, after any running one, which doubles the XP.
 	/// </summary>
 	private void VideoSuccessXP()
 	{
-		StartCoroutine(ShowXPWon());
 		StartCoroutine(ShowXPWon());
 	}
 

@@ -266,6 +266,9 @@ namespace UnityEngine
                 }
                 else
                 {
+                    // Resumed after those that yielded before it, as Unity's delayed calls run in order.
+                    s_Coroutines.Remove(co);
+                    s_Coroutines.Add(co);
                     co.m_Frame = Time.frameCount + 1;
                     co.m_Until = current is WaitForSeconds wait ? Time.time + wait.m_Seconds : 0f;
                     return;
