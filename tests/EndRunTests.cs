@@ -10,47 +10,42 @@ using static TestGame;
 public class EndRunTests
 {
     // The gameplay scene's managers and overlay, holding the end-of-run screen inactive as its prefab does.
-    private static CanvasGameOver Scene(params Encounter[] encounters)
+    private static CanvasGameOver Scene(RunSave run, params Encounter[] encounters)
     {
-        Boot();
-        SceneManager.LoadScene("Gameplay");
-        PlayerGameplay.Instance.Encounters.AddRange(encounters);
-        PlayerGameplay.Instance.Composition = new CompositionInformation();
-        new GameObject("Gameplay", typeof(AdventureManager), typeof(EnemyInformations), typeof(RunEffectManager), typeof(AchievementsManager), typeof(MainGameplay));
-        GameObject ui = new GameObject("UI");
-        ui.SetActive(false);
-        MainGameplayUI m = ui.AddComponent<MainGameplayUI>();
-        m.TextTimer = m.TextGold = Text(m, "Texts");
-        m.PanelNormal = new GameObject("PanelNormal");
-        (m.EnemyLifebar = Child<EnemyLifebar>(m, "Bar")).gameObject.AddComponent<CanvasGroup>();
-        CanvasGameOver c = m.CanvasGameOver = Child<CanvasGameOver>(m, "GameOver");
-        c.gameObject.SetActive(false);
-        c.GameOverScreen = c.gameObject.AddComponent<CanvasGroup>();
-        c.TextGem = Text(c, "TextGem");
-        c.ImageGems = Child<Image>(c, "ImageGems");
-        c.EnemiesListParent = c.ParentGemsXP = c.transform;
-        c.ImageLose = Child<CanvasGroup>(c, "Lose");
-        c.ImageWinShine = Child<Image>(c.ImageWin = Child<CanvasGroup>(c, "Win"), "Shine").gameObject.AddComponent<ActorViewUIStandAlone>();
-        (c.MobIconPrefab = c.PrefabXP = c.PrefabLittleGem = Prefab()).AddComponent<Canvas>();
-        GameEndAchievements a = Child<GameEndAchievements>(c, "Achievements");
-        Text((a.PrefabAchievement = Prefab()).transform, "Name");
-        c.ParentPanelAchievements = Panel(a, "NextAchievements", c.ClickAchievements).transform.parent.gameObject;
-        c.GemButtons = Panel(c.ScrollPanel = c.GemVisual = Child<CanvasGroup>(c, "Gems"), "NextGems", c.ClickNextGems);
-        c.ParentPanelGems = c.ScrollPanel.gameObject;
-        (c.ButtonDoubleGems = Button(c.GemButtons, "DoubleGems")).onClick.AddListener(c.ClickDoubleGems);
-        c.LeaderButtons = Panel(Child<Transform>(c, "Leaders"), "NextLeader", c.ClickNextLeader);
-        c.ParentPanelLeader = c.LeaderButtons.transform.parent.gameObject;
-        (c.ButtonDoubleXP = Button(c.LeaderButtons, "DoubleXP")).onClick.AddListener(c.ClickDoubleXP);
-        c.LeadersUI = new List<LeaderXPUpgradeUI>();
-        for (int i = 0; i < 3; i++)
+        CanvasGameOver c = null;
+        StartFightScene(7, m =>
         {
-            LeaderXPUpgradeUI l = Child<LeaderXPUpgradeUI>(c.ParentPanelLeader.transform, "Leader");
-            l.ImageXP = Child<Image>(l, "ImageXP");
-            l.TextLevel = l.TextAttack = l.TextXP = Text(l, "Texts");
-            l.TextLife = Text(l, "Life");
-            c.LeadersUI.Add(l);
-        }
-        ui.SetActive(true);
+            SaveManager.Instance.CurrentRunSave = run;
+            PlayerGameplay.Instance.Encounters.AddRange(encounters);
+            PlayerGameplay.Instance.Composition = new CompositionInformation();
+            c = m.CanvasGameOver = Child<CanvasGameOver>(m, "GameOver");
+            c.gameObject.SetActive(false);
+            c.GameOverScreen = c.gameObject.AddComponent<CanvasGroup>();
+            c.TextGem = Text(c, "TextGem");
+            c.ImageGems = Child<Image>(c, "ImageGems");
+            c.EnemiesListParent = c.ParentGemsXP = c.transform;
+            c.ImageLose = Child<CanvasGroup>(c, "Lose");
+            c.ImageWinShine = Child<Image>(c.ImageWin = Child<CanvasGroup>(c, "Win"), "Shine").gameObject.AddComponent<ActorViewUIStandAlone>();
+            (c.MobIconPrefab = c.PrefabXP = c.PrefabLittleGem = Prefab()).AddComponent<Canvas>();
+            GameEndAchievements a = Child<GameEndAchievements>(c, "Achievements");
+            Text((a.PrefabAchievement = Prefab()).transform, "Name");
+            c.ParentPanelAchievements = Panel(a, "NextAchievements", c.ClickAchievements).transform.parent.gameObject;
+            c.GemButtons = Panel(c.ScrollPanel = c.GemVisual = Child<CanvasGroup>(c, "Gems"), "NextGems", c.ClickNextGems);
+            c.ParentPanelGems = c.ScrollPanel.gameObject;
+            (c.ButtonDoubleGems = Button(c.GemButtons, "DoubleGems")).onClick.AddListener(c.ClickDoubleGems);
+            c.LeaderButtons = Panel(Child<Transform>(c, "Leaders"), "NextLeader", c.ClickNextLeader);
+            c.ParentPanelLeader = c.LeaderButtons.transform.parent.gameObject;
+            (c.ButtonDoubleXP = Button(c.LeaderButtons, "DoubleXP")).onClick.AddListener(c.ClickDoubleXP);
+            c.LeadersUI = new List<LeaderXPUpgradeUI>();
+            for (int i = 0; i < 3; i++)
+            {
+                LeaderXPUpgradeUI l = Child<LeaderXPUpgradeUI>(c.ParentPanelLeader.transform, "Leader");
+                l.ImageXP = Child<Image>(l, "ImageXP");
+                l.TextLevel = l.TextAttack = l.TextXP = Text(l, "Texts");
+                l.TextLife = Text(l, "Life");
+                c.LeadersUI.Add(l);
+            }
+        });
         return c;
     }
 
@@ -77,8 +72,7 @@ public class EndRunTests
     [Fact]
     public void DefeatCreditsGemFloorsThenLeadersXpAndLeaves()
     {
-        CanvasGameOver c = Scene(new Encounter(EnemyType.Slime, EnemyType.Goblin), new Encounter(EnemyType.Skeleton));
-        SaveManager.Instance.CurrentRunSave = new RunSave { RunEffectIndexes = { (int)RunEffectType.MoreGold } };
+        CanvasGameOver c = Scene(new RunSave { RunEffectIndexes = { (int)RunEffectType.MoreGold } }, new Encounter(EnemyType.Slime, EnemyType.Goblin), new Encounter(EnemyType.Skeleton));
         LeaderInstance near = new LeaderInstance { Level = 1, XP = 80, Attack = 5, LifeMax = 30 }, far = new LeaderInstance { Level = 1, XP = 240 }, fresh = new LeaderInstance { Level = 1 };
         PlayerGameplay.Instance.Composition.LeaderDatas.AddRange(new[] { near, far, fresh });
         EngineHost.Step();
@@ -106,7 +100,7 @@ public class EndRunTests
     [Fact]
     public void AdventureVictoryAddsWonAchievementsGemsThenChooseAdventure()
     {
-        CanvasGameOver c = Scene(new Encounter(EnemyType.Slime));
+        CanvasGameOver c = Scene(null, new Encounter(EnemyType.Slime));
         AdventureManager.Instance.CurrentAdventure = new AdventureInformation { Achievements = { AchievementType.DontRest, AchievementType.FastRun } };
         PlayerGameplay.Instance.TutorialStep = 6;
         AchievementsManager.Instance.FailAchievement(AchievementType.FastRun);
@@ -123,7 +117,7 @@ public class EndRunTests
     [Fact]
     public void AdsDoubleGemsAndXpAfterAFailedAdShowsNoAd()
     {
-        CanvasGameOver c = Scene(new Encounter(EnemyType.Wolf));
+        CanvasGameOver c = Scene(null, new Encounter(EnemyType.Wolf));
         LeaderInstance leader = new LeaderInstance { Level = 1 };
         PlayerGameplay.Instance.Composition.LeaderDatas.Add(leader);
         MainGameplay.Instance.GameOver();

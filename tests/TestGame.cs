@@ -74,6 +74,7 @@ public static class TestGame
         scene.AddComponent<AchievementsManager>();
         scene.AddComponent<BackbtnManager>();
         scene.AddComponent<WorldsDefinitions>();
+        scene.AddComponent<RunEffectManager>();
         scene.AddComponent<EnemyInformations>();
         scene.AddComponent<AdventureManager>().CurrentAdventure = new AdventureInformation { Seed = seed };
         scene.AddComponent<DataManager>().EnemyPrefab = EngineHost.NewPrefab("Enemy").AddComponent<EnemyView>();
