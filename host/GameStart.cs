@@ -25,6 +25,7 @@ public static class GameStart
         managers.AddComponent<LeaderInformations>();
         managers.AddComponent<CompositionInformations>();
         managers.AddComponent<AdManager>();
+        managers.AddComponent<PurchaseManager>();
         managers.AddComponent<CodeStage.AntiCheat.Detectors.TimeCheatingDetector>();
         DailyRewardManager daily = managers.AddComponent<DailyRewardManager>();
         daily.DailyCooldown = new Vector3(24, 0, 0);

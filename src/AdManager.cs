@@ -83,8 +83,6 @@ public class AdManager : MonoBehaviour {
         o.resultCallback = RewardedVideoAdClosedEvent;
         AnalyticsTool.AdStart(videoReason);
 
-        Advertisement.Show(placementId, o);
-
         Debug.Log("###-AdManager-ShowRewardedVideo--02");
     }
 
