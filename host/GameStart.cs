@@ -26,6 +26,7 @@ public static class GameStart
         managers.AddComponent<CompositionInformations>();
         managers.AddComponent<AdManager>();
         managers.AddComponent<SocialManager>();
+        managers.AddComponent<PurchaseManager>();
         managers.AddComponent<CodeStage.AntiCheat.Detectors.TimeCheatingDetector>();
         DailyRewardManager daily = managers.AddComponent<DailyRewardManager>();
         daily.DailyCooldown = new Vector3(24, 0, 0);
