@@ -9,7 +9,6 @@ using Xunit;
 
 public class SocialTests : IDisposable
 {
-    private const string Slot = "KingCrusherSave";
 
     public void Dispose()
     {
@@ -63,8 +62,8 @@ public class SocialTests : IDisposable
     {
         TestGame.Fresh();
         File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "global.sav"), Save(0, 0, 9));
-        PlayGamesPlatform.AddConflictingSaveForTest(Slot, Save(crowns1, days1, 1));
-        PlayGamesPlatform.AddConflictingSaveForTest(Slot, Save(crowns2, days2, 2));
+        PlayGamesPlatform.AddConflictingSaveForTest(Save(crowns1, days1, 1));
+        PlayGamesPlatform.AddConflictingSaveForTest(Save(crowns2, days2, 2));
         GameStart.Boot();
         EngineHost.Run(0.5f);
         Assert.Equal(gems, PlayerGameplay.Instance.Gems);
@@ -77,7 +76,7 @@ public class SocialTests : IDisposable
     public void NothingIsSentOrReadWhenSignInFails()
     {
         TestGame.Fresh();
-        PlayGamesPlatform.AddConflictingSaveForTest(Slot, Save(6, 0, 60));
+        PlayGamesPlatform.AddConflictingSaveForTest(Save(6, 0, 60));
         PlayGamesPlatform.SignInFails = true;
         GameStart.Boot();
         EngineHost.Run(0.5f);

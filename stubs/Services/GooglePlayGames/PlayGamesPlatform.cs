@@ -31,8 +31,8 @@ namespace GooglePlayGames
             return Instance;
         }
 
-        // Test only: the cloud holds this data as a second version of the save (or as the save when there is none yet).
-        public static void AddConflictingSaveForTest(string filename, byte[] data) => SavedGameClient.AddVersion(filename, data);
+        // Test only: the cloud holds this data as a second version of the save slot the game opens next (or as the save when there is none yet).
+        public static void AddConflictingSaveForTest(byte[] data) => SavedGameClient.AddPending(data);
 
         // Test only: a fresh account (signed out, no achievements, an empty cloud).
         public static void ResetForTest()

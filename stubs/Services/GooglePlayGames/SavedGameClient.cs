@@ -10,8 +10,13 @@ namespace GooglePlayGames.BasicApi.SavedGame
         private static readonly Dictionary<string, SavedGameMetadata> s_saves = new Dictionary<string, SavedGameMetadata>();
         private static readonly Dictionary<string, SavedGameMetadata> s_conflicts = new Dictionary<string, SavedGameMetadata>();
 
+        // Versions a test added, held until the game opens its save slot.
+        private static readonly List<byte[]> s_pending = new List<byte[]>();
+
         // The open that this resolver completes.
         private Action<SavedGameRequestStatus, ISavedGameMetadata> m_openCallback;
+
+        internal static void AddPending(byte[] data) => s_pending.Add(data);
 
         internal static void AddVersion(string filename, byte[] data)
         {
@@ -23,11 +28,14 @@ namespace GooglePlayGames.BasicApi.SavedGame
         {
             s_saves.Clear();
             s_conflicts.Clear();
+            s_pending.Clear();
         }
 
         public void OpenWithManualConflictResolution(string filename, DataSource source, bool prefetchDataOnConflict,
             ConflictCallback conflictCallback, Action<SavedGameRequestStatus, ISavedGameMetadata> completedCallback)
         {
+            s_pending.ForEach(data => AddVersion(filename, data));
+            s_pending.Clear();
             ServiceLoop.Later(() =>
             {
                 SavedGameMetadata original = Stored(filename), unmerged;
