@@ -9,7 +9,7 @@ public class GameHistoryManager : MonoBehaviour
 
     public void ShowMap()
     {
-        throw new System.NotImplementedException();
+        MainGameplayUI.Instance.ChooseDestinationParent.SetActive(true);
     }
 
     public void ClickNextLocation(LocationNode node)

@@ -43,7 +43,22 @@ public class MainGameplay : MonoBehaviour
     /// </summary>
     public HeroView AddHeroTavern(HeroInformation infos)
     {
-        throw new System.NotImplementedException();
+        HeroGroupView group = GetGroup(infos.ClassType);
+        if (group == null)
+        {
+            group = new GameObject("Group" + infos.ClassType).AddComponent<HeroGroupView>();
+            group.ClassType = infos.ClassType;
+            group.transform.position = GetPosition("HeroDisplay" + PlayerGroups.FindAll(g => !g.IsInvocation).Count);
+            PlayerGroups.Add(group);
+        }
+        HeroView hero = new GameObject(infos.ClassType.ToString()).AddComponent<HeroView>();
+        hero.transform.SetParent(group.transform, false);
+        hero.Informations = infos;
+        hero.Life = hero.LifeMax = infos.LifeMax;
+        group.Units.Add(hero);
+        group.UnitDisperse();
+        hero.Destination = hero.transform.position;
+        return hero;
     }
 
     /// <summary>
