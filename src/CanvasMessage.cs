@@ -32,9 +32,6 @@ public class CanvasMessage : MonoBehaviour
         ButtonClose.GetComponent<Button>().onClick.AddListener(Close);
     }
 
-    /// <summary>
-    /// Fills the first hidden slot.
-    /// </summary>
     public UnitInfosBuy AddUnit(HeroInformation infos)
     {
         UnitInfosBuy slot = Slots.Find(s => !s.gameObject.activeSelf);

@@ -28,9 +28,6 @@ public class CompositionBuyUI : MonoBehaviour
         ButtonBuy.interactable = false;
     }
 
-    /// <summary>
-    /// Without enough gems nothing happens.
-    /// </summary>
     public void ClickBuy()
     {
         if (PlayerGameplay.Instance.Gems < m_info.Price)

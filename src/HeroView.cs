@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class HeroView : MonoBehaviour
 {
-    public HeroInformation Informations;
     public float Life;
     public float LifeMax;
     public Vector3? Destination;

@@ -33,9 +33,6 @@ public class LeaderInformations : MonoBehaviour
         return GetLeaderFromType(leader.LeaderType).Rarity;
     }
 
-    /// <summary>
-    /// A random leader of that rarity, at level 1.
-    /// </summary>
     public LeaderInstance GetNewLeaderInstance(LeaderRarity rarity)
     {
         List<LeaderData> leaders = Leaders.FindAll(l => l.Rarity == rarity);

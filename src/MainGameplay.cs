@@ -58,7 +58,6 @@ public class MainGameplay : MonoBehaviour
         }
         HeroView hero = new GameObject(infos.ClassType.ToString()).AddComponent<HeroView>();
         hero.transform.SetParent(group.transform, false);
-        hero.Informations = infos;
         hero.Life = hero.LifeMax = infos.LifeMax;
         group.Units.Add(hero);
         group.UnitDisperse();

@@ -63,9 +63,6 @@ public class SaveManager : MonoBehaviour
             SocialManager.Instance.SaveDataToCloud(bytes);
     }
 
-    /// <summary>
-    /// A new GlobalSave when there is no save yet.
-    /// </summary>
     public GlobalSave LoadGlobal()
     {
         return File.Exists(GlobalPath) ? LoadMemorySave(File.ReadAllBytes(GlobalPath)) : new GlobalSave();

@@ -7,7 +7,6 @@ using UnityEngine;
 [Serializable]
 public class WorldDefinition
 {
-    public string Name;
     public Color ColorEnemyText = Color.white;
     public EnemyType[] Enemies;
     public EnemyType Boss;

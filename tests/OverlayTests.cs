@@ -110,9 +110,9 @@ public class OverlayTests
         m_ui.ForceNextItem = false;
         m_ui.ShowCanvasItemFound(new HeroItem());
         EngineHost.Step();
-        ClassInventoryUI[] classes = m_ui.CanvasInventory.GetComponentsInChildren<ClassInventoryUI>();
+        ClassInventoryUI[] classes = m_ui.CanvasInventory.gameObject.GetComponentsInChildren<ClassInventoryUI>();
         Assert.Equal(2, classes.Length);
-        classes[1].SetItem(m_ui.CanvasItemFound.GetComponentInChildren<DragItem>());
+        classes[1].SetItem(m_ui.CanvasItemFound.gameObject.GetComponentInChildren<DragItem>());
         m_ui.OpenInventory();
         Assert.Empty(Object.FindObjectsOfType<CanvasConfirmation>());
         Assert.True(m_ui.ForceNextItem && !m_ui.CanvasItemFoundVisible());

@@ -86,7 +86,7 @@ public class TeamBuildingTests
         buy.ButtonBuy = Button(buy, "Buy");
         buy.TextPrice = Text(buy, "Price");
         EngineHost.Step();
-        CompositionBuyUI[] items = shop.Content.GetComponentsInChildren<CompositionBuyUI>();
+        CompositionBuyUI[] items = shop.Content.gameObject.GetComponentsInChildren<CompositionBuyUI>();
         Assert.Equal(new[] { "0", "0", "0", "100", "200" }, items.Select(i => i.TextPrice.text));
         Assert.False(items[0].ButtonBuy.interactable);
 

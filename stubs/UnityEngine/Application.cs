@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         public static RuntimePlatform platform => RuntimePlatform.Android;
 
-        public static bool isEditor => false;
-
         public static string persistentDataPath => Directory.CreateDirectory(Path.Combine(DataDir, "persistent")).FullName;
 
         internal static string DataDir

@@ -10,9 +10,5 @@ namespace UnityEngine
         public Transform transform => m_GameObject.m_Transform;
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
     }
 }

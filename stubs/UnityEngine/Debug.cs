@@ -10,7 +10,5 @@ namespace UnityEngine
         public static void LogWarning(object message) => Console.Out.WriteLine(message);
 
         public static void LogError(object message) => Console.Out.WriteLine(message);
-
-        public static void LogFormat(string format, params object[] args) => Console.Out.WriteLine(format, args);
     }
 }

@@ -3,12 +3,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Mouse0 = 323,
-        Mouse1 = 324
+        Mouse0 = 323
     }
 }

@@ -16,12 +16,6 @@ namespace UnityEngine
                 routine.m_Done = true;
         }
 
-        public void StopAllCoroutines() => EngineHost.StopCoroutines(this);
-
         public void Invoke(string methodName, float time) => EngineHost.s_Invokes.Add((this, methodName, Time.time + time));
-
-        public void CancelInvoke() => EngineHost.s_Invokes.RemoveAll(i => ReferenceEquals(i.Target, this));
-
-        public void CancelInvoke(string methodName) => EngineHost.s_Invokes.RemoveAll(i => ReferenceEquals(i.Target, this) && i.Method == methodName);
     }
 }

@@ -12,7 +12,7 @@ namespace UnityEngine
 
         private static string FilePath => Path.Combine(Application.DataDir, "PlayerPrefs.json");
 
-        // Each value is stored with its type letter first: i, f or s.
+        // Each value is stored with its type letter first: i or f.
         private static Dictionary<string, string> Values
         {
             get
@@ -34,23 +34,7 @@ namespace UnityEngine
             return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v = Get(key, 'f');
-            return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
-        }
-
-        public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
-
-        public static void SetInt(string key, int value) => Values[key] = "i" + value.ToString(CultureInfo.InvariantCulture);
-
         public static void SetFloat(string key, float value) => Values[key] = "f" + value.ToString("R", CultureInfo.InvariantCulture);
-
-        public static void SetString(string key, string value) => Values[key] = "s" + value;
-
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-
-        public static void DeleteKey(string key) => Values.Remove(key);
 
         public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
     }

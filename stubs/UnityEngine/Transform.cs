@@ -32,22 +32,12 @@ namespace UnityEngine
 
         public Transform GetChild(int index) => m_Children[index];
 
-        public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-
         public void SetAsFirstSibling()
         {
             if (m_Parent == null)
                 return;
             m_Parent.m_Children.Remove(this);
             m_Parent.m_Children.Insert(0, this);
-        }
-
-        public void SetAsLastSibling()
-        {
-            if (m_Parent == null)
-                return;
-            m_Parent.m_Children.Remove(this);
-            m_Parent.m_Children.Add(this);
         }
 
         public void SetParent(Transform p) => SetParent(p, true);

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Vector3.
-using System;
-
 namespace UnityEngine
 {
     public struct Vector3
@@ -18,26 +16,14 @@ namespace UnityEngine
 
         public static Vector3 one => new Vector3(1f, 1f, 1f);
 
-        public static Vector3 up => new Vector3(0f, 1f, 0f);
-
-        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-
-        public Vector3 normalized { get { float m = magnitude; return m > 1E-05f ? this / m : zero; } }
-
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
-
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-
-        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Finished = 0, Skipped, Failed }
+    public enum ShowResult { Finished = 0, Failed }
 
     public static class Advertisement
     {

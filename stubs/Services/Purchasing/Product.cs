@@ -6,6 +6,5 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition;
         public ProductMetadata metadata = new ProductMetadata();
         public bool availableToPurchase = true;
-        public bool hasReceipt;
     }
 }

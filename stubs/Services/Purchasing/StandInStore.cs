@@ -28,8 +28,6 @@ namespace UnityEngine.Purchasing
             });
         }
 
-        public void InitiatePurchase(string productId) => InitiatePurchase(products.WithID(productId));
-
         public T GetExtension<T>() => (T)(object)this;
 
         public void RestoreTransactions(Action<bool> callback) => ServiceLoop.Later(() => callback(false));
