@@ -9,5 +9,6 @@ public enum ResourcesUI
     CanvasTavern,
     LocationNodeView,
     LocationLinkView,
-    ChooseLocationButton
+    ChooseLocationButton,
+    LeaderLootCanvas
 }

@@ -70,7 +70,7 @@ public static class ShopCanvas
 
             if (showLoot)
             {
-                Object.Instantiate(Resources.Load<LeaderLootCanvas>("UI/LeaderLootCanvas")).Initialize(leader, duplicate);
+                ResourcesManager.Instance.Instantiate<LeaderLootCanvas>(ResourcesCollection.UI, ResourcesUI.LeaderLootCanvas).Initialize(leader, duplicate);
             }
         }
 
