@@ -69,7 +69,7 @@ public static class GameStart
         return prefab;
     }
 
-    private static T Child<T>(GameObject parent, string name) where T : Component
+    public static T Child<T>(GameObject parent, string name) where T : Component
     {
         GameObject child = new GameObject(name);
         child.transform.SetParent(parent.transform, false);

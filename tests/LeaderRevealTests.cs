@@ -13,14 +13,14 @@ public class LeaderRevealTests
     {
         TestGame.Boot();
         new GameObject("SceneManagers", typeof(HeroInformations), typeof(MusicListManager), typeof(InputsManager));
-        Resources.Register("UI/LeaderLootCanvas", Prefab().gameObject);
+        Prefab();
         SoundsManager.CurrentMusic = null;
     }
 
-    // One child per reference, three per rarity array.
+    // Registered as UI/LeaderLootCanvas: one child per reference, three per rarity array.
     private static LeaderLootCanvas Prefab()
     {
-        LeaderLootCanvas canvas = EngineHost.NewPrefab("LeaderLootCanvas").AddComponent<LeaderLootCanvas>();
+        LeaderLootCanvas canvas = TestGame.Prefab<LeaderLootCanvas>("LeaderLootCanvas");
         foreach (FieldInfo field in typeof(LeaderLootCanvas).GetFields())
         {
             Type type = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;

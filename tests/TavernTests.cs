@@ -25,12 +25,7 @@ public class TavernTests
         return c;
     }
 
-    private static T Prefab<T>(string name) where T : Component
-    {
-        GameObject prefab = EngineHost.NewPrefab(name);
-        Resources.Register("UI/" + name, prefab);
-        return Fill(prefab.AddComponent<T>());
-    }
+    private static T Prefab<T>(string name) where T : Component { return Fill(TestGame.Prefab<T>(name)); }
 
     // The fight scene with a full Support and hurt Archers (50/80); the tavern opens as the route opens it.
     private static CanvasTavern Open(int gold, int archers = 1, int tutorial = 0)

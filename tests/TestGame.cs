@@ -26,12 +26,7 @@ public static class TestGame
         EngineHost.Step();
     }
 
-    public static T Child<T>(Component parent, string name) where T : Component
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child.GetComponent<T>() ?? child.AddComponent<T>();
-    }
+    public static T Child<T>(Component parent, string name) where T : Component { return GameStart.Child<T>(parent.gameObject, name); }
 
     public static TextMeshProUGUI Text(Component parent, string name) { return Child<TextMeshProUGUI>(parent, name); }
 
