@@ -62,11 +62,17 @@ public class GameHistoryManager : MonoBehaviour
         return node.View;
     }
 
+    /// <summary>
+    /// Only the current node's next nodes open; a click on any other node is ignored.
+    /// </summary>
     public void ClickNextLocation(LocationNode node)
     {
-        MainGameplayUI.Instance.ChooseDestinationParent.SetActive(false);
         LocationNodeView view = m_currentNode.View;
-        view.Links[view.NextNodes.IndexOf(node.View)].GetComponent<LocationLinkView>().Visited = true;
+        int index = view.NextNodes.IndexOf(node.View);
+        if (index < 0)
+            return;
+        MainGameplayUI.Instance.ChooseDestinationParent.SetActive(false);
+        view.Links[index].GetComponent<LocationLinkView>().Visited = true;
         node.PreviousVisitedNode = m_currentNode;
         foreach (LocationNodeView other in view.NextNodes)
         {

@@ -36,6 +36,9 @@ public class MainGameplay : MonoBehaviour
         if (SaveManager.Instance.CurrentRunSave != null)
         {
             CurrentRunEffectType.AddRange(SaveManager.Instance.CurrentRunSave.RunEffectIndexes);
+            FreeTavernHeal = CurrentRunEffectType.Contains((int)RunEffectType.FreeTavernHeal);
+            if (CurrentRunEffectType.Contains((int)RunEffectType.Sales))
+                SalesValue = Datas.SalesValue;
             GameHistory.CurrentWorld = SaveManager.Instance.CurrentRunSave.WorldIndex;
         }
         // An adventure's seed gives its route; -1 (or no adventure) a random one.

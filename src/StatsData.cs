@@ -19,6 +19,7 @@ public class StatsData
     public int PriceRandomVariation = 3;
     public int HeroPerClassMax = 7;
     public int GoldTavern = 20;
+    public int SalesValue = 20;
 
     public int LeaderRemovedXPGivenBronze = 50;
     public int LeaderRemovedXPGivenSilver = 100;

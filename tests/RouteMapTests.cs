@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Scripts.GameEvent;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -24,11 +25,15 @@ public class RouteMapTests
             }
         Assert.Equal(Enumerable.Range(0, nodes.Count), nodes.Select(n => n.Id));
         Assert.Equal(NodeType.BossFight, nodes.Last().Type);
+        Assert.All(nodes.Select(n => n.GameEvent).OfType<SimpleGameEvent>(), e => Assert.NotEqual(e.Text, TranslationBase.Translate(e.Text)));
 
         ChooseLocationButton[] buttons = Object.FindObjectsOfType<ChooseLocationButton>();
         Assert.Equal(new[] { "Tavern", "NormalEvent" }, buttons.Select(b => b.TextLocation.text));
 
         LocationNode tavern = buttons[0].Node;
+        tavern.NextNodes[0].NextNodes[0].View.GetComponent<LocationNodeTarget>().OnClick();
+        Assert.True(MainGameplayUI.Instance.ChooseDestinationParent.activeSelf);
+        Assert.Null(tavern.PreviousVisitedNode);
         buttons[0].Click();
         Assert.False(MainGameplayUI.Instance.ChooseDestinationParent.activeSelf);
         Assert.Equal("Tavern", Object.FindObjectsOfType<CanvasTavern>().Single().TextTitle.text);

@@ -28,10 +28,11 @@ public class TavernTests
     private static T Prefab<T>(string name) where T : Component { return Fill(TestGame.Prefab<T>(name)); }
 
     // The fight scene with a full Support and hurt Archers (50/80); the tavern opens as the route opens it.
-    private static CanvasTavern Open(int gold, int archers = 1, int tutorial = 0)
+    private static CanvasTavern Open(int gold, int archers = 1, int tutorial = 0, params int[] effects)
     {
         TestGame.StartFightScene(7, ui =>
         {
+            SaveManager.Instance.CurrentRunSave = new com.pelnerix.dts.RunSave { RunEffectIndexes = { effects } };
             foreach (Type type in new[] { typeof(InputsManager), typeof(UIManager), typeof(HeroCreator), typeof(HeroInformations), typeof(MusicListManager), typeof(Camera) })
                 ui.gameObject.AddComponent(type);
             Fill(ui);
@@ -86,7 +87,6 @@ public class TavernTests
     public void RestAdRecruitAndContinue()
     {
         CanvasTavern tavern = Open(20);
-        SaveManager.Instance.CurrentRunSave = new com.pelnerix.dts.RunSave();
         tavern.ButtonRest.Click();
         Assert.Equal(new[] { 100f, 80f }, Main.PlayerGroups.Select(g => g.Units[0].Life));
         Assert.False(tavern.ButtonRest.interactable);
@@ -127,6 +127,16 @@ public class TavernTests
         Assert.Equal(41, Price(3, d => { d.PriceHero5 = 2; Main.SalesValue = 10; HeroInformations.Instance.Heroes[HeroClass.Archer].CostModifier = 1.5f; }));
         Click(Panel.Slots[0]);
         Assert.Equal("41", Cost);
+    }
+
+    [Fact]
+    public void FreeHealAndSalesRunEffectsReachTheTavern()
+    {
+        CanvasTavern tavern = Open(0, 1, 0, (int)RunEffectType.FreeTavernHeal, (int)RunEffectType.Sales);
+        Assert.Equal(80f, Main.GetGroup(HeroClass.Archer).Units[0].Life);
+        Main.Datas.PriceHero2 = 100;
+        tavern.ButtonRecruit.Click();
+        Assert.Equal("80", Cost);
     }
 
     [Fact]
