@@ -19,17 +19,18 @@ public class CanvasRunEffectSelection : MonoBehaviour
     }
 
     /// <summary>
-    /// Each button gets a different effect, drawn from those RunEffectManager describes.
+    /// Each button gets a different effect, drawn from the normal ones RunEffectManager describes (the
+    /// hard-core effects are fixed and never offered).
     /// </summary>
     public void Initialize()
     {
-        List<RunEffectDescription> effects = new List<RunEffectDescription>(RunEffectManager.Instance.RunEffects);
+        List<RunEffectDescription> effects = RunEffectManager.Instance.RunEffects.FindAll(d => d.Type < RunEffectType.HardCore1);
 
         for (int i = 0; i < ChoiceButtons.Length; i++)
         {
             int index = UnityEngine.Random.Range(0, effects.Count);
             int effect = (int)effects[index].Type;
-            TranslationBase.SetText(ChoiceTexts[i], effects[index].Type.ToString());
+            TranslationBase.SetText(ChoiceTexts[i], "RUN_EFFECT_" + effects[index].Type);
             effects.RemoveAt(index);
 
             ChoiceButtons[i].onClick.RemoveAllListeners();

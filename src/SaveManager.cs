@@ -84,6 +84,7 @@ public class SaveManager : MonoBehaviour
     {
         ApplyGlobal(LoadMemorySave(data));
         File.WriteAllBytes(GlobalPath, data);
+        PlayerGameplay.Instance.UpdateGemsVisual(-1);
     }
 
     public void SaveRun()

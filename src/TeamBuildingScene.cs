@@ -70,10 +70,10 @@ public class TeamBuildingScene : MonoBehaviour
         }
         else
         {
-            // Without a current adventure the player chooses run effects first; the back action is
-            // then only registered in the other branches.
+            // Without a current adventure the player chooses run effects first.
             if (AdventureManager.Instance.CurrentAdventure == null)
             {
+                BackbtnManager.Instance.RegisterBackAction(ApplyBack);
                 CanvasRunEffectSelection.SetLinkedScene(this);
                 CanvasRunEffectSelection.gameObject.SetActive(true);
                 CanvasRunEffectSelection.Initialize();

@@ -46,7 +46,7 @@ public class SocialTests : IDisposable
         NewInstall();
 
         Assert.Equal(7, PlayerGameplay.Instance.Crowns);
-        Assert.Equal(30, PlayerGameplay.Instance.Gems);
+        Assert.Equal("30", MainMenuScene.Instance.TextGem.text);
         Assert.Equal(50, SocialManager.Instance.GetAchievementProgress("ach"));
     }
 

@@ -43,8 +43,8 @@ public class TeamBuildingTests
         s.Compositions = Enumerable.Range(0, 3).Select(i => Composition()).ToList();
         CanvasRunEffectSelection c = s.CanvasRunEffectSelection = Child<CanvasRunEffectSelection>(s, "RunEffects");
         c.gameObject.SetActive(false);
-        c.ChoiceButtons = new[] { Button(c, "A") };
-        c.ChoiceTexts = new[] { Text(c, "A") };
+        c.ChoiceButtons = Enumerable.Range(0, 6).Select(i => Button(c, "Effect")).ToArray();
+        c.ChoiceTexts = c.ChoiceButtons.Select(b => Text(b, "Text")).ToArray();
         root.SetActive(true);
         return true;
     }
@@ -65,6 +65,8 @@ public class TeamBuildingTests
         PlayerGameplay player = Boot(1, 3, 4);
         Load();
         Assert.Equal(new[] { "Archer, Archer", "Archer, Archer, Archer", "Archer, Support, Support" }, Offered);
+        Assert.Equal(new[] { "Enemies have more life", "Enemies hit harder", "Free rest in taverns", "Less gold", "Lower prices in taverns", "More gold" },
+            s.CanvasRunEffectSelection.ChoiceTexts.Select(t => t.text).OrderBy(t => t));
         s.CanvasRunEffectSelection.ChoiceButtons[0].Click();
         Assert.False(s.CanvasRunEffectSelection.gameObject.activeSelf);
 
@@ -145,9 +147,9 @@ public class TeamBuildingTests
         AdventureManager.Instance.CurrentAdventure = null;
         Load();
         s.CanvasRunEffectSelection.ChoiceButtons[0].Click();
-        s.ApplyBack();
+        s.Back();
         Assert.True(s.CanvasRunEffectSelection.gameObject.activeSelf);
-        s.ApplyBack();
+        s.Back();
         Assert.Equal("MainMenu", Active);
     }
 }
