@@ -604,6 +604,7 @@ public class CanvasGameOver : MonoBehaviour
 		{
 			if (leaderData.Level >= LeaderInformations.Instance.XpLeaderPerLevel.Length)
 			{
+				num++;
 				continue;
 			}
 			int num2 = LeaderInformations.Instance.XpLeaderPerLevel[leaderData.Level];

@@ -107,13 +107,12 @@ public class CanvasTavern : MonoBehaviour
     }
 
     /// <summary>
-    /// Resting is blocked when gold is under 15, a heal was already taken or every group is at full
-    /// life. When NoHeal is set the button is always re-enabled by this method, whatever the gold
-    /// or life.
+    /// Resting is blocked when NoHeal is set, gold is under 15, a heal was already taken or every
+    /// group is at full life.
     /// </summary>
     public void CheckHealAvailable()
     {
-        if (!MainGameplay.Instance.NoHeal && (PlayerGameplay.Instance.Gold < 15 || m_hasHealed || FullHealth()))
+        if (MainGameplay.Instance.NoHeal || PlayerGameplay.Instance.Gold < 15 || m_hasHealed || FullHealth())
         {
             ButtonRest.interactable = false;
             GraphicsTool.DarkenUITextBlack(ButtonRest.gameObject);

@@ -233,7 +233,7 @@ public class DailyRewardManager : MonoBehaviour
 
         // If no check is finished and none is running, the flow cannot wait for a result, so it
         // backs out and unlocks the chest.
-        if (!m_cheatCheckDone && !CodeStage.AntiCheat.Detectors.TimeCheatingDetector.Instance.IsCheckingForCheat)
+        if (!m_cheatCheckDone && (CodeStage.AntiCheat.Detectors.TimeCheatingDetector.Instance == null || !CodeStage.AntiCheat.Detectors.TimeCheatingDetector.Instance.IsCheckingForCheat))
         {
             Destroy(loadingUI);
             ResetLock();

@@ -224,8 +224,8 @@ public class SocialManager : MonoBehaviour
                 savedGameClient.CommitUpdate(game, updatedMetadata, savedata, (status2, game2) =>
                 {
                     Debug.Log("on Save Finished: " + status2.ToString());
-                    Debug.Log("on Save Finished: " + game2.Description.ToString());
-                    Debug.Log("on Save Finished: " + game2.Filename.ToString());
+                    Debug.Log("on Save Finished: " + game2?.Description);
+                    Debug.Log("on Save Finished: " + game2?.Filename);
 
                 });
             }

@@ -73,6 +73,22 @@ public class DailyChestTests : IDisposable
     }
 
     [Fact]
+    public void WithNoClockDetectorTheConfirmedChestBacksOutAndStaysUsable()
+    {
+        TestGame.Fresh();
+        GameStart.Boot();
+        UnityEngine.Object.DestroyImmediate(TimeCheatingDetector.Instance);
+        EngineHost.Step();
+
+        ClickChest().YesButton.Click();
+        EngineHost.Run(1f);
+
+        Assert.Null(GameObject.Find("LoadingUI(Clone)"));
+        Assert.Equal(0, PlayerGameplay.Instance.Gems);
+        ClickChest();
+    }
+
+    [Fact]
     public void SavedDateBeforeNowMakesTheChestAvailableAtLoad()
     {
         TestGame.Boot();

@@ -164,6 +164,9 @@ public class TavernTests
         Click(Panel.ButtonClose.transform);
         Assert.Equal(20, Gold);
         Assert.True(tavern.ButtonRest.interactable);
+        Main.NoHeal = true;
+        tavern.CheckHealAvailable();
+        Assert.False(tavern.ButtonRest.interactable);
     }
 
     [Fact]

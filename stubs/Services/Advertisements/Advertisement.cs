@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads: shows no ad; the result comes on a later frame.
+// Stand-in for Unity Ads: ready once initialized unless the ad stand-in is set to fail.
 using UnityEngine.UI;
 
 namespace UnityEngine.Advertisements
@@ -12,11 +12,5 @@ namespace UnityEngine.Advertisements
         public static void Initialize(string gameId) => s_initialized = true;
 
         public static bool IsReady(string placementId) => s_initialized && !MyAdsManager.FailAds;
-
-        public static void Show(string placementId, ShowOptions showOptions)
-        {
-            ShowResult result = MyAdsManager.FailAds ? ShowResult.Failed : ShowResult.Finished;
-            ServiceLoop.Later(() => showOptions.resultCallback?.Invoke(result));
-        }
     }
 }

@@ -18,11 +18,18 @@ namespace CodeStage.AntiCheat.Detectors
             Instance = this;
         }
 
+        private void OnDestroy()
+        {
+            Instance = null;
+        }
+
         public void ForceCheck(Action<bool> checkCallback, Action cheatedCallback)
         {
             IsCheckingForCheat = true;
             ServiceLoop.Later(() =>
             {
+                if (!this)
+                    return;
                 IsCheckingForCheat = false;
                 DateTime reference = DateTime.Now + ReferenceOffset;
                 if (Math.Abs((DateTime.Now - reference).TotalMinutes) > 1)
