@@ -211,30 +211,30 @@ public class CanvasGameOver : MonoBehaviour
 			foreach (EnemyType enemy in enemies)
 			{
 				GameObject iconMob = UnityEngine.Object.Instantiate(MobIconPrefab, EnemiesListParent, worldPositionStays: false);
-				Image componentInChildren = iconMob.GetComponentInChildren<Image>();
-				encounterUI.Images.Add(componentInChildren);
+				Image iconImage = iconMob.GetComponentInChildren<Image>();
+				encounterUI.Images.Add(iconImage);
 				if (isAdventure)
 				{
 					// In adventures only the last encounter of a victory gets the boss icon,
 					// whatever the enemy types are.
 					if (m_victory && encounterCount == PlayerGameplay.Instance.Encounters.Count - 1)
 					{
-						componentInChildren.sprite = IconBoss;
+						iconImage.sprite = IconBoss;
 					}
 					else
 					{
-						componentInChildren.sprite = IconMob;
+						iconImage.sprite = IconMob;
 					}
 				}
 				else if (IsBossType(enemy))
 				{
-					componentInChildren.sprite = IconBoss;
+					iconImage.sprite = IconBoss;
 				}
 				else
 				{
-					componentInChildren.sprite = IconMob;
+					iconImage.sprite = IconMob;
 				}
-				componentInChildren.SetNativeSize();
+				iconImage.SetNativeSize();
 				iconMob.transform.SetParent(EnemiesListParent, worldPositionStays: false);
 				iconMob.transform.localScale = Vector3.one * 0.5f;
 				LeanTween.alpha(iconMob, 0f, 0f);
@@ -252,9 +252,9 @@ public class CanvasGameOver : MonoBehaviour
 		}
 		m_gemsWonEncounters = 0;
 		m_gemModifier = ApplyRunEffectModifier();
-		foreach (EncounterUI encounter2 in m_encounterUI)
+		foreach (EncounterUI encounterUI in m_encounterUI)
 		{
-			StartCoroutine(AddGem(encounter2));
+			StartCoroutine(AddGem(encounterUI));
 			yield return new WaitForSeconds(0.1f * m_speedFactor);
 		}
 		// AddGem coroutines run in parallel, and each one holds this counter up until its amount
@@ -306,26 +306,26 @@ public class CanvasGameOver : MonoBehaviour
 	/// </summary>
 	public static float CalculateRunEffectModifier(List<RunEffectDescriptionUI> listRunEffect)
 	{
-		List<float> list = new List<float>();
+		List<float> modifiers = new List<float>();
 		foreach (RunEffectDescriptionUI item in listRunEffect)
 		{
-			list.Add(item.Description.GemModifier);
+			modifiers.Add(item.Description.GemModifier);
 		}
-		return CalculateRunEffectModifier(list);
+		return CalculateRunEffectModifier(modifiers);
 	}
 
 	public static float CalculateRunEffectModifier(List<int> listIdEnumRunEffect)
 	{
-		List<float> list = new List<float>();
+		List<float> modifiers = new List<float>();
 		foreach (int item in listIdEnumRunEffect)
 		{
 			RunEffectDescription runEffectDescription = RunEffectManager.Instance.GetRunEffectDescription((RunEffectType)item);
 			if (runEffectDescription != null)
 			{
-				list.Add(runEffectDescription.GemModifier);
+				modifiers.Add(runEffectDescription.GemModifier);
 			}
 		}
-		return CalculateRunEffectModifier(list);
+		return CalculateRunEffectModifier(modifiers);
 	}
 
 	/// <summary>
@@ -334,30 +334,30 @@ public class CanvasGameOver : MonoBehaviour
 	/// </summary>
 	public static float CalculateRunEffectModifier(List<float> listModifiers)
 	{
-		float num = 1f;
-		List<float> list = new List<float>();
+		float modifier = 1f;
+		List<float> penalties = new List<float>();
 		foreach (float listModifier in listModifiers)
 		{
 			if (listModifier >= 1f)
 			{
-				num += listModifier - 1f;
+				modifier += listModifier - 1f;
 			}
 			else
 			{
-				list.Add(listModifier);
+				penalties.Add(listModifier);
 			}
 		}
-		// Modifiers of exactly 1 add nothing, so num can only be 0 through float error or very
+		// Modifiers of exactly 1 add nothing, so modifier can only be 0 through float error or very
 		// unusual inputs. It is reset to 1 so the penalties still apply.
-		if (num == 0f)
+		if (modifier == 0f)
 		{
-			num = 1f;
+			modifier = 1f;
 		}
-		foreach (float item in list)
+		foreach (float penalty in penalties)
 		{
-			num *= item;
+			modifier *= penalty;
 		}
-		return num;
+		return modifier;
 	}
 
 	/// <summary>
@@ -381,7 +381,7 @@ public class CanvasGameOver : MonoBehaviour
 		UnityEngine.Object.Destroy(gemGo);
 		// The modifier is applied and floored per encounter, not on the total. For example, 3 gems
 		// × 0.85 gives 2.
-		m_gemsWonEncounters += Mathf.FloorToInt((float)encounterUI.Encounter.GetGemWon() * m_gemModifier);
+		m_gemsWonEncounters += Mathf.FloorToInt(encounterUI.Encounter.GetGemWon() * m_gemModifier);
 		TextGem.text = "+ " + (m_gemsWonEncounters + m_gemsWon);
 		m_animationsRunning--;
 	}
@@ -528,13 +528,13 @@ public class CanvasGameOver : MonoBehaviour
 	/// </summary>
 	private void DoubleGemsVideoSuccess()
 	{
-		int num = m_gemsWonAchievements;
+		int gems = m_gemsWonAchievements;
 		foreach (EncounterUI encounter in m_encounterUI)
 		{
-			num += Mathf.FloorToInt((float)encounter.Encounter.GetGemWon() * m_gemModifier);
+			gems += Mathf.FloorToInt(encounter.Encounter.GetGemWon() * m_gemModifier);
 		}
-		TextGem.text = "+ " + num * 2;
-		PlayerGameplay.Instance.AddGems(num);
+		TextGem.text = "+ " + gems * 2;
+		PlayerGameplay.Instance.AddGems(gems);
 	}
 
 	/// <summary>
@@ -547,9 +547,9 @@ public class CanvasGameOver : MonoBehaviour
 		{
 			PlayerGameplay.Instance.SetTutorialStep(5);
 		}
-		bool flag = AdventureManager.Instance.CurrentAdventure != null && !AdventureManager.Instance.CurrentAdventure.DailyChallenge;
+		bool isNonDailyAdventure = AdventureManager.Instance.CurrentAdventure != null && !AdventureManager.Instance.CurrentAdventure.DailyChallenge;
 		PlayerGameplay.Instance.EndOfRun();
-		if (PlayerGameplay.Instance.TutorialStep <= 1 || PlayerGameplay.Instance.TutorialStep == 5 || !flag || PlayerGameplay.Instance.ShowCredits)
+		if (PlayerGameplay.Instance.TutorialStep <= 1 || PlayerGameplay.Instance.TutorialStep == 5 || !isNonDailyAdventure || PlayerGameplay.Instance.ShowCredits)
 		{
 			GameTools.LoadScene("MainMenu");
 		}
@@ -599,35 +599,34 @@ public class CanvasGameOver : MonoBehaviour
 	/// </summary>
 	private void GiveLeaderLevel()
 	{
-		int num = 0;
-		foreach (LeaderInstance leaderData in m_leaderInstances)
+		int index = 0;
+		foreach (LeaderInstance leader in m_leaderInstances)
 		{
-			if (leaderData.Level >= LeaderInformations.Instance.XpLeaderPerLevel.Length)
+			if (leader.Level >= LeaderInformations.Instance.XpLeaderPerLevel.Length)
 			{
-				num++;
+				index++;
 				continue;
 			}
-			int num2 = LeaderInformations.Instance.XpLeaderPerLevel[leaderData.Level];
-			if (leaderData.XP >= num2 && leaderData.Level < 5)
+			int nextLevelXP = LeaderInformations.Instance.XpLeaderPerLevel[leader.Level];
+			if (leader.XP >= nextLevelXP && leader.Level < 5)
 			{
-				int num3 = (int)leaderData.Attack;
-				int num4 = (int)leaderData.LifeMax;
-				LeadersGenerator leadersGenerator = new LeadersGenerator();
-				leadersGenerator.GiveLevelLeader(leaderData);
+				int oldAttack = (int)leader.Attack;
+				int oldLife = (int)leader.LifeMax;
+				new LeadersGenerator().GiveLevelLeader(leader);
 				// The stat gains are found by diffing Attack and LifeMax before and after
 				// GiveLevelLeader, and shown as "old + gain".
-				int num5 = (int)leaderData.Attack - num3;
-				int num6 = (int)leaderData.LifeMax - num4;
-				if (num < LeadersUI.Count)
+				int attackGain = (int)leader.Attack - oldAttack;
+				int lifeGain = (int)leader.LifeMax - oldLife;
+				if (index < LeadersUI.Count)
 				{
-					TranslationBase.SetTextAlreadyTranslated(LeadersUI[num].TextLevel, leaderData.Level.ToString());
-					TranslationBase.SetTextAlreadyTranslated(LeadersUI[num].TextLife, num4 + " + " + num6);
-					TranslationBase.SetTextAlreadyTranslated(LeadersUI[num].TextAttack, num3 + " + " + num5);
+					TranslationBase.SetTextAlreadyTranslated(LeadersUI[index].TextLevel, leader.Level.ToString());
+					TranslationBase.SetTextAlreadyTranslated(LeadersUI[index].TextLife, oldLife + " + " + lifeGain);
+					TranslationBase.SetTextAlreadyTranslated(LeadersUI[index].TextAttack, oldAttack + " + " + attackGain);
 				}
 				UpdateXP();
-				LeadersUI[num].LevelUpVisual();
+				LeadersUI[index].LevelUpVisual();
 			}
-			num++;
+			index++;
 		}
 	}
 
@@ -659,38 +658,38 @@ public class CanvasGameOver : MonoBehaviour
 
 	private IEnumerator AddXp(EncounterUI encounter)
 	{
-		int num = 0;
-		List<GameObject> list = new List<GameObject>();
+		int index = 0;
+		List<GameObject> xpParticles = new List<GameObject>();
 		foreach (Image image in encounter.Images)
 		{
 			LeanTween.scale(image.gameObject, new Vector3(1.2f, 1.2f, 1.2f), 0.15f).setEaseInOutSine().setLoopPingPong(1);
 		}
-		foreach (LeaderInstance leaderData in m_leaderInstances)
+		foreach (LeaderInstance leader in m_leaderInstances)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(PrefabXP, EnemiesListParent);
-			list.Add(gameObject);
-			gameObject.transform.SetParent(ParentGemsXP, worldPositionStays: false);
-			gameObject.transform.position = encounter.Images[0].transform.position;
-			LeanTween.move(gameObject, LeadersUI[num].ImageXP.transform.position, 0.3f * m_speedFactor).setEaseInOutSine();
-			num++;
+			GameObject xpGo = UnityEngine.Object.Instantiate(PrefabXP, EnemiesListParent);
+			xpParticles.Add(xpGo);
+			xpGo.transform.SetParent(ParentGemsXP, worldPositionStays: false);
+			xpGo.transform.position = encounter.Images[0].transform.position;
+			LeanTween.move(xpGo, LeadersUI[index].ImageXP.transform.position, 0.3f * m_speedFactor).setEaseInOutSine();
+			index++;
 		}
 		yield return new WaitForSeconds(0.3f * m_speedFactor);
-		foreach (LeaderInstance leaderData2 in m_leaderInstances)
+		foreach (LeaderInstance leader in m_leaderInstances)
 		{
 			// Each leader gets the full encounter XP. It is not split between leaders.
-			leaderData2.XP += encounter.Encounter.GetXPWon();
+			leader.XP += encounter.Encounter.GetXPWon();
 		}
 		UpdateXP();
-		num = 0;
-		foreach (LeaderInstance leaderData3 in m_leaderInstances)
+		index = 0;
+		foreach (LeaderInstance leader in m_leaderInstances)
 		{
-			TranslationBase.SetTextAlreadyTranslated(LeadersUI[num].TextXP, leaderData3.XP.ToString());
-			num++;
+			TranslationBase.SetTextAlreadyTranslated(LeadersUI[index].TextXP, leader.XP.ToString());
+			index++;
 		}
-		for (int num2 = list.Count - 1; num2 >= 0; num2--)
+		for (int i = xpParticles.Count - 1; i >= 0; i--)
 		{
-			UnityEngine.Object.Destroy(list[num2]);
-			list.RemoveAt(num2);
+			UnityEngine.Object.Destroy(xpParticles[i]);
+			xpParticles.RemoveAt(i);
 		}
 	}
 
@@ -698,7 +697,7 @@ public class CanvasGameOver : MonoBehaviour
 	{
 		ButtonDoubleXP.interactable = false;
 		GraphicsTool.DarkenUI(ButtonDoubleXP.gameObject);
-		MyAdsManager.Instance.SetCallback(OnAdsResult2);
+		MyAdsManager.Instance.SetCallback(OnAdsResultXP);
 		MyAdsManager.Instance.ShowAds(eMyAdsTypes.Reward, "videoeverything");
 	}
 
@@ -724,20 +723,20 @@ public class CanvasGameOver : MonoBehaviour
 	/// </summary>
 	private void UpdateXP()
 	{
-		int num = 0;
-		foreach (LeaderInstance leaderData in m_leaderInstances)
+		int index = 0;
+		foreach (LeaderInstance leader in m_leaderInstances)
 		{
-			if (leaderData.Level < 5)
+			if (leader.Level < 5)
 			{
-				int num2 = LeaderInformations.Instance.XpLeaderPerLevel[leaderData.Level];
-				int num3 = LeaderInformations.Instance.XpLeaderPerLevel[leaderData.Level - 1];
-				int num4 = num2 - num3;
-				if (num < LeadersUI.Count)
+				int nextLevelXP = LeaderInformations.Instance.XpLeaderPerLevel[leader.Level];
+				int levelXP = LeaderInformations.Instance.XpLeaderPerLevel[leader.Level - 1];
+				int levelRange = nextLevelXP - levelXP;
+				if (index < LeadersUI.Count)
 				{
-					LeadersUI[num].ImageXP.fillAmount = (float)(leaderData.XP - num3) / (float)num4;
+					LeadersUI[index].ImageXP.fillAmount = (float)(leader.XP - levelXP) / levelRange;
 				}
 			}
-			num++;
+			index++;
 		}
 	}
 
@@ -764,7 +763,7 @@ public class CanvasGameOver : MonoBehaviour
 		}
 	}
 
-	private void OnAdsResult2(eMyAdsTypes adsTypes, bool ret)
+	private void OnAdsResultXP(eMyAdsTypes adsTypes, bool ret)
 	{
 		Debug.Log(">>>>: " + adsTypes + ", " + ret);
 		if (adsTypes == eMyAdsTypes.Reward && ret)
