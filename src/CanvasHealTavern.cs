@@ -33,9 +33,9 @@ public class CanvasHealTavern : MonoBehaviour
 		NoButton.gameObject.SetActive(value: true);
 		YesButton.onClick.RemoveAllListeners();
 		NoButton.onClick.RemoveAllListeners();
-		TranslationBase.SetText(YesText, "YES", string.Empty, new object[0]);
-		TranslationBase.SetText(NoText, "NO", string.Empty, new object[0]);
-		TranslationBase.SetText(Description, "TAVERN_REST_DESC", string.Empty, new object[0]);
+		TranslationBase.SetText(YesText, "YES");
+		TranslationBase.SetText(NoText, "NO");
+		TranslationBase.SetText(Description, "TAVERN_REST_DESC");
 		TranslationBase.SetTextAlreadyTranslated(TextPrice, "- 15");
 		TranslationBase.SetTextAlreadyTranslated(TextHeal, "+ 40");
 		YesButton.onClick.AddListener(Hide);
