@@ -15,21 +15,21 @@ public class CreateVideoScene : MonoBehaviour
     {
         if (Datas.Monsters.Count > 0)
         {
-            foreach (UnitData componentsAll in Datas.Monsters)
+            foreach (UnitData unitData in Datas.Monsters)
             {
                 EnemyData Enemy = new EnemyData();
-                EnemyView EnemyPrefab = Instantiate(DataManager.Instance.EnemyPrefab);
-                GameObject monsterPrimitiDesign = DataManager.Instance.GetMonsterDesign(componentsAll.Monster, new Vector3(6, 0, 0), Vector3.one);
+                EnemyView enemyView = Instantiate(DataManager.Instance.EnemyPrefab);
+                GameObject monsterDesign = DataManager.Instance.GetMonsterDesign(unitData.Monster, new Vector3(6, 0, 0), Vector3.one);
 
                 // Child index 1 of the design object must exist, or GetChild throws.
-                componentsAll.Monster.transform.SetParent(monsterPrimitiDesign.transform.GetChild(1).transform, false);
+                unitData.Monster.transform.SetParent(monsterDesign.transform.GetChild(1), false);
 
-                Enemy.m_unitLook = monsterPrimitiDesign;
-                Enemy.Monster = componentsAll.Monster;
+                Enemy.m_unitLook = monsterDesign;
+                Enemy.Monster = unitData.Monster;
                 Enemy.TypeEnemy = Datas.Type;
                 Enemy.Parents.Clear();
 
-                EnemyPrefab.SetData(Enemy,this);
+                enemyView.SetData(Enemy,this);
             
                 // Spawns one enemy every half second so they appear one by one.
                 yield return new WaitForSeconds(0.5f);

@@ -77,14 +77,14 @@ public class GemButton : MonoBehaviour
         PurchaseManager.Instance.BuyProductID(GemsPack, BuySuccess, BuyFailed);
     }
 
-    private void BuySuccess(PurchaseEventArgs obj)
+    private void BuySuccess(PurchaseEventArgs args)
     {
         // Gems are granted only from the purchase success callback.
         PlayerGameplay.Instance.AddGems(GemsToGive, true);
     }
 
-    private void BuyFailed(Product arg1, PurchaseFailureReason arg2)
+    private void BuyFailed(Product product, PurchaseFailureReason reason)
     {
-        Debug.Log("Fail product " + arg1);
+        Debug.Log("Fail product " + product);
     }
 }

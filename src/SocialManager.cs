@@ -391,11 +391,11 @@ public class SocialManager : MonoBehaviour
         });
     }
 
-    private void RestoreSaveFromData(byte[] saveDataAsString)
+    private void RestoreSaveFromData(byte[] saveData)
     {
-        Debug.Log("RestoreSaveFromData() - " + saveDataAsString + ", " + Social.localUser.authenticated);
+        Debug.Log("RestoreSaveFromData() - " + saveData + ", " + Social.localUser.authenticated);
         // An empty cloud slot leaves the local save untouched.
-        if (saveDataAsString == null || saveDataAsString.Length == 0)
+        if (saveData == null || saveData.Length == 0)
         {
             return;
         }
@@ -406,7 +406,7 @@ public class SocialManager : MonoBehaviour
         }
         
         Debug.Log("restore save: Autent OK");
-        SaveManager.Instance.MergeCloudSave(saveDataAsString);
+        SaveManager.Instance.MergeCloudSave(saveData);
     }
 
 
