@@ -293,7 +293,7 @@ public class DailyRewardManager : MonoBehaviour
 
             // The counter starts from the balance before the reward, so the animation can count it
             // back up to the real total.
-            StartCoroutine(GemsAnimation((int)PlayerGameplay.Instance.Gems - DailyRewardAmount));
+            StartCoroutine(GemsAnimation(PlayerGameplay.Instance.Gems - DailyRewardAmount));
         }
     }
 
