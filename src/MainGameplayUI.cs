@@ -503,17 +503,12 @@ public class MainGameplayUI : MonoBehaviour
     /// </summary>
     public Vector3 GetScreenPosition(Vector3 position)
     {
-        Vector3 p;
-        float w;
-        w = Canvas.gameObject.GetComponent<RectTransform>().sizeDelta.x;
-        float h;
-        h = Canvas.gameObject.GetComponent<RectTransform>().sizeDelta.y;
-        float ratiox;
+        float w = Canvas.gameObject.GetComponent<RectTransform>().sizeDelta.x;
+        float h = Canvas.gameObject.GetComponent<RectTransform>().sizeDelta.y;
 
-        ratiox = Camera.main.WorldToScreenPoint(position).x / Screen.width;
+        float ratiox = Camera.main.WorldToScreenPoint(position).x / Screen.width;
         float ratioy = Camera.main.WorldToScreenPoint(position).y / Screen.height;
-        p = new Vector3((w * ratiox) - w / 2, (ratioy * h) - h / 2);
-        return p;
+        return new Vector3((w * ratiox) - w / 2, (ratioy * h) - h / 2);
     }
 
     public void SetIsMenu(bool value)
